@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Collections;
+
+public class AsyncLevelLoadingAnim : MonoBehaviour 
+{
+	public GameObject wheel;
+	
+	void Awake()
+	{
+		DontDestroyOnLoad(this.gameObject);
+	}
+	
+	void Start () 
+	{
+	}
+	
+	public void showme()
+	{
+		wheel.SetActive( true );
+		
+		Hashtable ht1 = new Hashtable();
+		ht1.Add("z",7);
+		ht1.Add("time",5);
+		ht1.Add("easetype",iTween.EaseType.linear);
+		ht1.Add("looptype",iTween.LoopType.none);
+		iTween.RotateBy(wheel,ht1);
+		
+		Hashtable from = new Hashtable();
+		from.Add( "alpha", 0);
+		from.Add( "time", 0);
+		
+		Hashtable to = new Hashtable();
+		to.Add( "alpha", 1.0f);
+		to.Add( "time", 1);
+		
+		iTween.FadeTo(wheel,from);
+		iTween.FadeTo(wheel,to);
+	}
+	
+	public void hideme()
+	{
+		wheel.SetActive( false );
+	}
+	
+	void hidemeNow()
+	{
+		wheel.SetActive( false );
+	}
+}
