@@ -42,13 +42,19 @@ public class AndroidInApps : MonoBehaviour
 		if(purchase.productId == "com.euro.train.driving.simulator.unlocktrains")
 		{
 			PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked,GlobalVariables.iTotalTrainsAvalaiable);
-			TrainSelectionHandler.Instance.UnlockAllTrains();
+			if(Application.loadedLevelName == "TrainSelection")
+			{
+				TrainSelectionHandler.Instance.UnlockAllTrains();
+			}
 		}
 		if(purchase.productId == "com.euro.train.driving.simulator.unlockall")
 		{
 			PlayerPrefs.SetInt(GlobalVariables.sTotalUnlockedLevels,GlobalVariables.iTotalLevels);
 			PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked,GlobalVariables.iTotalTrainsAvalaiable);
-			TrainSelectionHandler.Instance.UnlockAllTrains();
+			if(Application.loadedLevelName == "TrainSelection")
+			{
+				TrainSelectionHandler.Instance.UnlockAllTrains();
+			}
 			if(Application.loadedLevelName == "LevelSelection")
 			{
 				LevelSelectionHandler.Instance.SetLockForImages();
@@ -92,13 +98,19 @@ public class AndroidInApps : MonoBehaviour
 			if(obj.productId == "com.euro.train.driving.simulator.unlocktrains")
 			{
 				PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked,GlobalVariables.iTotalTrainsAvalaiable);
-				TrainSelectionHandler.Instance.UnlockAllTrains();
+				if(Application.loadedLevelName == "TrainSelection")
+				{
+					TrainSelectionHandler.Instance.UnlockAllTrains();
+				}
 			}
 			if(obj.productId == "com.euro.train.driving.simulator.unlockall")
 			{
 				PlayerPrefs.SetInt(GlobalVariables.sTotalUnlockedLevels,GlobalVariables.iTotalLevels); 
 		        PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked,GlobalVariables.iTotalTrainsAvalaiable);
-				TrainSelectionHandler.Instance.UnlockAllTrains();
+				if(Application.loadedLevelName == "TrainSelection")
+				{
+					TrainSelectionHandler.Instance.UnlockAllTrains();
+				}
 				if(Application.loadedLevelName == "LevelSelection")
 				{
 					LevelSelectionHandler.Instance.SetLockForImages();

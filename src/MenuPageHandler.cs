@@ -347,10 +347,8 @@ public partial class MenuPageHandler : MonoBehaviour
                     else if (_btnName == "Exit")
                     {
                         Debug.Log("exit");
-                    
+                        OnExitClick();
                     }
-
-                    OnExitClick();
                     break;
                 }
         }
@@ -436,6 +434,10 @@ public partial class MenuPageHandler : MonoBehaviour
                 Debug.Log("Msf" + _status);
             }
         }
+        else if (_status == "Success" && _state >= eBUTTON_CALL_STATE.MiniPack && _state <= eBUTTON_CALL_STATE.UltraPack)
+        {
+            UnLockFeature.UnlockCoinsData(_state);
+        }
 
 
     }
@@ -462,9 +464,8 @@ public partial class MenuPageHandler : MonoBehaviour
 
     void CheckForRemoveAdsButtonVisibility()
     {
-        // A missing key never matches "Success", so the button stays until a purchase has been
-        // saved that way.
-        if (PlayerPrefs.GetString("NoAdsPurchase") == "Success")
+        // AndroidInApps saves NoAdsBuy = 1 once the no-ads purchase is known.
+        if (PlayerPrefs.GetInt("NoAdsBuy") == 1)
         {
             _NoAdsBtn.enabled = false;
         }

@@ -436,6 +436,7 @@ public class TrainSelectionHandler : MonoBehaviour
 
 		// All coin packs share one path; UnLockFeature.UnlockCoinsData receives the pack state and
 		// picks the amount.
+		case eBUTTON_CALL_STATE.BoosterPack:
 		case eBUTTON_CALL_STATE.ProPack:
 		case eBUTTON_CALL_STATE.MegaPack:
 		case eBUTTON_CALL_STATE.UltraPack:
