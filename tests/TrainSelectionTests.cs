@@ -42,29 +42,21 @@ public class TrainSelectionTests
 	}
 
 	[Fact]
-	public void BuyUnlocksTheTrainForItsPriceWhenTheCoinsReach()
+	public void BuyUnlocksTheTrainForItsPriceOrOpensTheStoreWhenTheCoinsFallShort()
 	{
 		World.Reset();
-		PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, 6000);
+		PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, 14999);
 		World.StartOnTrainPage();
 		World.Press("Next");
 		World.Press("Buy");
-		Assert.Equal(1000, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
+		Assert.Equal(9999, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
 		Assert.Equal("1100000000", PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString));
-		Assert.Contains("train 2: Belmond Hiram, STEAM, 1870MM, 720KW | price  | coins 1000 | stars 0 | active: Play", World.Screen);
-	}
-
-	[Fact]
-	public void BuyWithTooFewCoinsOpensTheStoreAndTakesNothing()
-	{
-		World.Reset();
-		PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, 4999);
-		World.StartOnTrainPage();
+		Assert.Contains("train 2: Belmond Hiram, STEAM, 1870MM, 720KW | price  | coins 9999 | stars 0 | active: Play", World.Screen);
 		World.Press("Next");
 		World.Press("Buy");
-		Assert.Equal(4999, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
-		Assert.False(TrainSelectionHandler.Instance.CheckWhetherTrainUnlocked(2));
-		Assert.Contains("TrainSelection | Store |", World.Screen);
+		Assert.Equal(9999, PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable));
+		Assert.False(TrainSelectionHandler.Instance.CheckWhetherTrainUnlocked(3));
+		Assert.Contains("TrainSelection | Store | train 3", World.Screen);
 		Assert.EndsWith("store open", World.Screen);
 	}
 
