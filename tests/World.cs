@@ -21,7 +21,6 @@ static class World
 		GoogleIAB.Reset();
 		GlobalVariables.i_CurrentTrainSelected = 0;
 		TrainSelectionHandler.Instance = null;
-		LevelSelectionHandler.Instance = null;
 		GSConfig.objCollectList = new int[18];
 		if (!keepSavedData)
 			PlayerPrefs.DeleteAll();
