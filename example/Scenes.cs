@@ -23,10 +23,14 @@ public static class Scenes
 		Application.LoadLevel("MenuScene");
 	}
 
-	/// <summary>Hands a button name to the loaded screen, as its buttons would.</summary>
+	/// <summary>Hands a button name to the loaded screen, as its buttons would; a button that is not interactable calls nothing.</summary>
 	public static void Press(string button)
 	{
-		if (Application.loadedLevelName == "MenuScene")
+		GameObject pressed = GameObject.Find(button);
+		Button clicked = pressed ? pressed.GetComponent<Button>() : null;
+		if (clicked && !clicked.interactable)
+			Debug.Log(button + " is not interactable: nothing happens");
+		else if (Application.loadedLevelName == "MenuScene")
 			MenuPageHandler.Instance.OnButtonClick(button);
 		else if (Application.loadedLevelName == "TrainSelection")
 			TrainSelectionHandler.Instance.OnButtonClick(button);

@@ -9,6 +9,6 @@ public class CenterBaseRotation : MonoBehaviour
 
 	void Update()
 	{
-		transform.localEulerAngles.y += fDegreesPerSecond * Time.deltaTime;
+		transform.localEulerAngles += new Vector3(0, fDegreesPerSecond * Time.deltaTime, 0);
 	}
 }

@@ -128,9 +128,9 @@ namespace UnityEngine
 	/// <summary>Position follows the parent by offset only; rotations are kept as local Euler angles.</summary>
 	public class Transform : Component
 	{
-		public Vector3 localPosition;
-		public Vector3 localEulerAngles;
-		public Vector3 localScale = new Vector3(1, 1, 1);
+		public Vector3 localPosition { get; set; }
+		public Vector3 localEulerAngles { get; set; }
+		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 		public Transform parent { get; private set; }
 
 		public Transform root { get { return parent == null ? this : parent.root; } }

@@ -35,6 +35,8 @@ public class TrainSelectionTests
 	{
 		World.Reset();
 		World.StartOnTrainPage();
+		World.Press("Prev");
+		Assert.Contains("Prev is not interactable", World.Output.ToString());
 		World.Press("Next");
 		Assert.Contains("train 2: Belmond Hiram, STEAM, 1870MM, 720KW | price 5,000 | coins 0 | stars 0 | active: Buy", World.Screen);
 		World.Press("Prev");
@@ -66,7 +68,8 @@ public class TrainSelectionTests
 		World.Reset();
 		World.StartOnTrainPage();
 		World.Press("Next");
-		World.Press("Play");
+		TrainSelectionHandler.Instance.OnButtonClick("Play");
+		EngineLoop.Run(10);
 		Assert.Contains("TrainSelection | TrainSelection | train 2", World.Screen);
 		World.Press("Prev");
 		World.Press("Play");
