@@ -165,7 +165,7 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition;
+		public Vector2 anchoredPosition { get; set; }
 	}
 
 	public class Camera : Behaviour { }
@@ -206,7 +206,7 @@ namespace UnityEngine
 	/// <summary>Holds its Euler angles; no rotation arithmetic is done here.</summary>
 	public struct Quaternion
 	{
-		public Vector3 eulerAngles;
+		public Vector3 eulerAngles { get; set; }
 		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
 	}
 

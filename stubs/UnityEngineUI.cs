@@ -4,7 +4,7 @@ namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
 	{
-		public Color color = new Color(1, 1, 1, 1);
+		public Color color { get; set; } = new Color(1, 1, 1, 1);
 	}
 
 	public class Image : Graphic

@@ -76,7 +76,10 @@ public class iTween : MonoBehaviour
 			case "FadeTo":
 				Graphic graphic = GetComponent<Graphic>();
 				if (graphic)
-					graphic.color.a = Number(args, "alpha", graphic.color.a);
+				{
+					Color color = graphic.color;
+					graphic.color = new Color(color.r, color.g, color.b, Number(args, "alpha", color.a));
+				}
 				break;
 		}
 	}
