@@ -91,7 +91,8 @@ public class ExternalInterfaceHandler : MonoBehaviour
 
 	void CallAndroid(string _method, string _data)
 	{
-		new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic(_method, _data);
+		using (AndroidJavaClass _mainActivity = new AndroidJavaClass("com.example.passmsg.MainActivity"))
+			_mainActivity.CallStatic(_method, _data);
 	}
 
 	private void purchaseSucceededEvent(GooglePurchase purchase)

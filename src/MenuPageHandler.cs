@@ -101,6 +101,7 @@ public partial class MenuPageHandler : MonoBehaviour
                 {
                     if (_btnName == "Play")
                     {
+                        GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
                         GameConfigs.mee.ShowAd();
                         SoundController.Instance.OnButtonClick();
                         GlobalVariables.mCurrentScene = eCURRENT_SCENE.GamePlay;
@@ -714,8 +715,9 @@ public partial class MenuPageHandler : MonoBehaviour
         _state = eMENU_STATE.Menu;
         Invoke("ChangeState", 0.5f);
 
-        string getVersionName = (new AndroidJavaClass("com.example.passmsg.MainActivity")
-          .CallStatic<string>("getVersionName"));
+        string getVersionName;
+        using (AndroidJavaClass _mainActivity = new AndroidJavaClass("com.example.passmsg.MainActivity"))
+            getVersionName = _mainActivity.CallStatic<string>("getVersionName");
 
         // The key is created with 0 only when absent, and an existing value is kept.
         if (!PlayerPrefs.HasKey(GlobalVariables.TrainVersion))

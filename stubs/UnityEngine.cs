@@ -325,7 +325,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>There is no Android here: a call is logged and answers the type's default.</summary>
-	public class AndroidJavaClass
+	public class AndroidJavaClass : IDisposable
 	{
 		readonly string className;
 
@@ -343,6 +343,11 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Debug.Log("AndroidJavaClass " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
+		}
+
+		/// <summary>Holds no Java reference here, so there is nothing to release.</summary>
+		public void Dispose()
+		{
 		}
 	}
 

@@ -6,14 +6,16 @@ using Xunit;
 public class TrainSelectionTests
 {
 	[Fact]
-	public void PlayInTheMenuLoadsTheTrainPageBehindTheLoadingWheel()
+	public void PlayInTheMenuLoadsTheTrainPageBehindTheLoadingWheelOnce()
 	{
 		World.Reset();
 		World.Start();
 		GameObject wheel = World.Find<AsyncLevelLoadingAnim>("AsyncLevelLoadingAnim").wheel;
 		Scenes.Press("Play");
+		Scenes.Press("Play");
 		World.RunUntil(() => Application.loadedLevelName == "LoadingScene");
 		Assert.True(wheel.activeSelf);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(World.Output.ToString(), @"ShowPopUpAds\(None\)"));
 		World.RunUntil(() => Application.loadedLevelName == "TrainSelection");
 		EngineLoop.Run(EngineLoop.FrameTime);
 		Assert.False(wheel.activeSelf);
