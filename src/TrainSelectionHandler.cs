@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Menu screen for browsing, buying and picking trains. Clicks are routed by
 /// GlobalVariables.mMenuState. Transitions park that state on LevelSelection while panels animate,
-/// so clicks are ignored until ChnageState restores the target state.
+/// so clicks are ignored until ChangeState restores the target state.
 /// </summary>
 public class TrainSelectionHandler : MonoBehaviour
 {
@@ -80,10 +80,6 @@ public class TrainSelectionHandler : MonoBehaviour
 
 	eMENU_STATE _state;
 	[SerializeField] Text _AllTrainsText;
-
-	public TrainSelectionHandler()
-	{
-	}
 
 	private void Awake()
 	{
@@ -228,7 +224,7 @@ public class TrainSelectionHandler : MonoBehaviour
 			{
 					SoundController.Instance.OnButtonClick();
 					// Setting LevelSelection here blocks further TrainSelection clicks until
-					// trainSelectionUIVisibility restores TrainSelection through ChnageState.
+					// trainSelectionUIVisibility restores TrainSelection through ChangeState.
 					GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
 					OnNextClick();
 			}
@@ -492,8 +488,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// </summary>
 	void StarsCount()
 	{
-		string _sKey = GlobalVariables.sStarsGainedInEachLevel+GlobalVariables.iCurrentLevel.ToString();
-		int StarsGained = PlayerPrefs.GetInt(_sKey);
+		string _sKey;
 
 
 		int _Total = 0;
@@ -517,13 +512,13 @@ public class TrainSelectionHandler : MonoBehaviour
 		// Train IDs are 1-based. For example, i_CurrentTrainSelected 0 is train 1.
 		int trainID = GlobalVariables.i_CurrentTrainSelected + 1;	
 		int trainCost = getTrainCost(GlobalVariables.i_CurrentTrainSelected + 1);
-		int tempVal = PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
+		int coinsAvailable = PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
 
-		if(tempVal>=trainCost)
+		if(coinsAvailable>=trainCost)
 		{
-			tempVal = tempVal-trainCost;
+			coinsAvailable = coinsAvailable-trainCost;
 			OnUnlockTrain(trainID);
-			PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, tempVal);
+			PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, coinsAvailable);
 			SetCoinAndStarData();
 			CheckWhetherTrainUnlocked(trainID);
 			SetVisibilityOfBuyButton(GlobalVariables.i_CurrentTrainSelected + 1);
@@ -552,7 +547,7 @@ public class TrainSelectionHandler : MonoBehaviour
 		{
 			_TrainSelectionUI.CallAllAnims();
 			_state = eMENU_STATE.TrainSelection;
-			Invoke("ChnageState", 0.75f);
+			Invoke("ChangeState", 0.75f);
 		}
 		else
 		{
@@ -611,8 +606,7 @@ public class TrainSelectionHandler : MonoBehaviour
 
 	void MoveTrainToCenterpart()
 	{
-		GameObject _temp = _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected].gameObject;
-		iTween.MoveTo(_temp, iTween.Hash("position",_centerPos,"time",3f,"delay",0.25f, "easetype", iTween.EaseType.easeInOutQuad));
+		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected].gameObject, iTween.Hash("position",_centerPos,"time",3f,"delay",0.25f, "easetype", iTween.EaseType.easeInOutQuad));
 		Invoke("SetParentAndStartRotation", 3);
 	}
 
@@ -628,7 +622,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// home, rotate to the new train, move it to the centre, then parent it and spin. Each step is
 	/// started by Invoke with a delay that matches the tween time before it.
 	/// </summary>
-	void setRotationBaseToTrainProperExitAniamtion()
+	void setRotationBaseToTrainProperExitAnimation()
 	{
 		_CenterRotatingBase.GetComponent<CenterBaseRotation>().enabled = false;
 		iTween.RotateTo(_CenterRotatingBase.gameObject, 
@@ -641,10 +635,9 @@ public class TrainSelectionHandler : MonoBehaviour
 	void MoveTrainToItsPosition()
 	{
 		_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected+multiplyVal].setParent(null);
-		GameObject _temp = _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected+multiplyVal].gameObject;
 		// The 3.1 second Invoke below is set to start after this 3 second move plus its 0.25
 		// second delay.
-		iTween.MoveTo(_temp, iTween.Hash("position",_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected+multiplyVal]._startPos,"time",3f,"delay",0.25f, "easetype", iTween.EaseType.easeInOutQuad));
+		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected+multiplyVal].gameObject, iTween.Hash("position",_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected+multiplyVal]._startPos,"time",3f,"delay",0.25f, "easetype", iTween.EaseType.easeInOutQuad));
 		Invoke("setRotatingBaseToProperEntryRotation", 3.1f);
 	}
 
@@ -998,7 +991,7 @@ public class TrainSelectionHandler : MonoBehaviour
 		// and the Prev/Next buttons are set to match below.
 		_scrollContent.anchoredPosition = new Vector2(254, _scrollContent.anchoredPosition.y);
 
-		// Clicks stay blocked until SetShopSelectionAfterDelay has shown the store and ChnageState
+		// Clicks stay blocked until SetShopSelectionAfterDelay has shown the store and ChangeState
 		// sets Store, about 1.5 seconds in total.
 		GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
 		_TrainSelectionUI.ReverseAll();
@@ -1011,14 +1004,14 @@ public class TrainSelectionHandler : MonoBehaviour
 	{
 		_ShopPage.CallAllAnims();
 		_state = eMENU_STATE.Store;
-		Invoke("ChnageState", 1.0f);
+		Invoke("ChangeState", 1.0f);
 	}
 
 	/// <summary>
 	/// Applies the state queued in _state. Every delayed transition finishes here, so _state must
 	/// be set before the Invoke.
 	/// </summary>
-	void ChnageState()
+	void ChangeState()
 	{
 		GlobalVariables.mMenuState = _state;
 	}
@@ -1039,7 +1032,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	{
 		_state = eMENU_STATE.TrainSelection;
 		_TrainSelectionUI.CallAllAnims();
-		Invoke("ChnageState", 1.0f);
+		Invoke("ChangeState", 1.0f);
 	}
 
 	/// <summary>
@@ -1080,7 +1073,7 @@ public class TrainSelectionHandler : MonoBehaviour
 		_state = eMENU_STATE.UnlockTrainsPopUp;
 		_UnlockPopUp.gameObject.SetActive (true);
 		_UnlockPopUp.CallAllAnims();
-		Invoke("ChnageState", 1.0f);
+		Invoke("ChangeState", 1.0f);
 	}
 
 	/// <summary>
