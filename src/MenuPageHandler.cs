@@ -46,7 +46,7 @@ public partial class MenuPageHandler : MonoBehaviour
     }
     void Start()
     {
-        // The store canvas stays hidden until CallStoreAfterCDelay enables it.
+        // The store canvas stays hidden until CallStoreAfterDelay enables it.
         DisableGameobject(_StorePage.gameObject.GetComponent<Canvas>());
         CheckForRemoveAdsButtonVisibility();
         isCreditsVisible = false;
@@ -69,7 +69,7 @@ public partial class MenuPageHandler : MonoBehaviour
     }
 
 
-    void runActionss()
+    void runActions()
     {
         if (!PlayerPrefs.HasKey("PlayingForFirstTime"))
         {
@@ -224,7 +224,7 @@ public partial class MenuPageHandler : MonoBehaviour
                     else if (_btnName == "Credits")
                     {
                         SoundController.Instance.OnButtonClick();
-                        // The busy window lasts only 0.25 s, because OnCreditsShjow sets the state
+                        // The busy window lasts only 0.25 s, because OnCreditsShow sets the state
                         // back to Settings as soon as it runs.
                         GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
                         Invoke("OnCreditsButtonClick", 0.25f);
@@ -371,8 +371,7 @@ public partial class MenuPageHandler : MonoBehaviour
                 // scene. Within that, the unlock labels are optional.
                 if (GameObject.FindWithTag("AdsText"))
                 {
-                        ButtonVisibilityForShopAndChangeText _btVisib = GameObject.FindWithTag("AdsText").GetComponent<ButtonVisibilityForShopAndChangeText>();
-                        _btVisib._text.text = GetLocalizedString(GlobalVariables.LocalisationIDRestore);
+                        GameObject.FindWithTag("AdsText").GetComponent<ButtonVisibilityForShopAndChangeText>()._text.text = GetLocalizedString(GlobalVariables.LocalisationIDRestore);
                         GameObject.FindWithTag("GPGSSignIn").GetComponent<ButtonVisibilityForShopAndChangeText>()._text.text = GetLocalizedString(GlobalVariables.LocalisationIDRestore);
                         if (GameObject.FindWithTag("UnlockAllLevels") != null)
                         {
@@ -520,9 +519,9 @@ public partial class MenuPageHandler : MonoBehaviour
     {
         GlobalVariables.mMenuState = eMENU_STATE.LevelSelection;
         _MenuPage.ReverseAll();
-        Invoke("CallStoreAfterCDelay", 0.25f);
+        Invoke("CallStoreAfterDelay", 0.25f);
     }
-    private void CallStoreAfterCDelay()
+    private void CallStoreAfterDelay()
     {
         EnableGameobject(_StorePage.gameObject.GetComponent<Canvas>());
         DisableGameobject(_MenuPage.gameObject.GetComponent<Canvas>());
@@ -610,7 +609,7 @@ public partial class MenuPageHandler : MonoBehaviour
     {
         isCreditsVisible = !isCreditsVisible;
         Invoke("ResetBasedOnCreditsVisibility", 0.5f);
-        OnCreditsShjow();
+        OnCreditsShow();
     }
     void EffectsOnSettingsClick()
     {
@@ -629,7 +628,7 @@ public partial class MenuPageHandler : MonoBehaviour
   
     }
 
-    void OnCreditsShjow()
+    void OnCreditsShow()
     {
         // Input returns to the settings page as soon as credits start toggling.
         GlobalVariables.mMenuState = eMENU_STATE.Settings;
