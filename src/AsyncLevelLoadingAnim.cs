@@ -18,12 +18,12 @@ public class AsyncLevelLoadingAnim : MonoBehaviour
 	{
 		wheel.SetActive( true );
 		
-		Hashtable ht1 = new Hashtable();
-		ht1.Add("z",7);
-		ht1.Add("time",5);
-		ht1.Add("easetype",iTween.EaseType.linear);
-		ht1.Add("looptype",iTween.LoopType.none);
-		iTween.RotateBy(wheel,ht1);
+		Hashtable rotation = new Hashtable();
+		rotation.Add("z",7);
+		rotation.Add("time",5);
+		rotation.Add("easetype",iTween.EaseType.linear);
+		rotation.Add("looptype",iTween.LoopType.none);
+		iTween.RotateBy(wheel,rotation);
 		
 		Hashtable from = new Hashtable();
 		from.Add( "alpha", 0);
