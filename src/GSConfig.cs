@@ -129,12 +129,12 @@ public class GSConfig : MonoBehaviour {
 	public static void ShowSavedGames(){
 	}
 	public static void SaveMyDataSavedGames(){
-		string starGained1="";
+		string starsGained="";
 		for (int count = 0; count < PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels); count++) {
-			starGained1+=PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel+count);
+			starsGained+=PlayerPrefs.GetInt(GlobalVariables.sStarsGainedInEachLevel+count);
 		}
-		string datafromfile=PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels,1)+"_"+PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable,1)+"_"+PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked,1)+"_"+starGained1;
-		byte[] gameData = Encoding.UTF8.GetBytes(datafromfile);
+		string saveData=PlayerPrefs.GetInt(GlobalVariables.sTotalUnlockedLevels,1)+"_"+PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable,1)+"_"+PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked,1)+"_"+starsGained;
+		byte[] gameData = Encoding.UTF8.GetBytes(saveData);
 
 	}
 }
