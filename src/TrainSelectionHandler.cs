@@ -488,14 +488,11 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// </summary>
 	void StarsCount()
 	{
-		string _sKey;
-
-
 		int _Total = 0;
 
 		for(int i=1; i<=GlobalVariables.iTotalLevels; i++)
 		{
-			_sKey = GlobalVariables.sStarsGainedInEachLevel+i.ToString();
+			string _sKey = GlobalVariables.sStarsGainedInEachLevel+i.ToString();
 			_Total = _Total+PlayerPrefs.GetInt(_sKey);
 		}
 		PlayerPrefs.SetInt(GlobalVariables.sTotalStarsGained, _Total);
